@@ -31,9 +31,8 @@ namespace DriveList {
             this.timer.Interval = TimeSpan.FromSeconds(3);
 
             foreach (DriveInfo drive in DriveInfo.GetDrives()) {
-                // && binds tighter than ||, so IsReady here gates only removable drives; A: and B:
-                // are skipped.
-                if (drive.DriveType == DriveType.Fixed || (drive.DriveType == DriveType.Removable && drive.RootDirectory.Name != "A:\\" && drive.RootDirectory.Name != "B:\\") && drive.IsReady) {
+                // Only ready fixed or removable drives are listed; A: and B: are skipped.
+                if ((drive.DriveType == DriveType.Fixed || (drive.DriveType == DriveType.Removable && drive.RootDirectory.Name != "A:\\" && drive.RootDirectory.Name != "B:\\")) && drive.IsReady) {
                     AddItem(drive);
                 }
             }
