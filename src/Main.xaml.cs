@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Windows.Shapes;
@@ -43,7 +44,8 @@ namespace DriveList {
             bool foundDrive = false;
 
             try {
-                foreach (Item item in RootPanel.Children) {
+                // A copy, as items are removed from RootPanel.Children inside the loop.
+                foreach (Item item in RootPanel.Children.Cast<Item>().ToList()) {
                     foundDrive = false;
 
                     // An item stays only if its root still matches a ready fixed or removable
