@@ -25,10 +25,9 @@ namespace DriveList {
         }
 
         /// <summary>
-        /// Runs on every left button press, not only on double clicks, and opens Path in the file
-        /// explorer.
+        /// Runs on every left button press and opens Path in the file explorer.
         /// </summary>
-        private void UserControl_MouseDoubleClick(object sender, MouseButtonEventArgs e) {
+        private void DockPanel_MouseLeftButtonDown(object sender, MouseButtonEventArgs e) {
             ShellExecute(IntPtr.Zero, "explore", this.path, null, null, 1);
         }
 
